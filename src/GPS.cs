@@ -28,6 +28,7 @@ public class GPS : MonoBehaviour {
         SA_Singleton<GooglePlayConnection>.instance.addEventListener("player_connected", OnPlayerConnected);
         SA_Singleton<GooglePlayConnection>.instance.addEventListener("player_disconnected", OnPlayerDisconnected);
         GooglePlayConnection.ActionConnectionResultReceived += ActionConnectionResultReceived;
+        SA_Singleton<GooglePlayManager>.instance.addEventListener("achievements_loaded", OnAchievementsLoaded);
         SA_Singleton<GooglePlayManager>.instance.addEventListener("achievement_updated", OnAchievementUpdated);
         SA_Singleton<GooglePlayManager>.instance.addEventListener("score_submited", OnScoreSubmited);
         SA_Singleton<GooglePlayManager>.instance.addEventListener("score_request_received", OnScoreListLoaded);
@@ -159,7 +160,7 @@ public class GPS : MonoBehaviour {
     }
     public void Sort() {
         for (int i = 0; i < infos.Length; i++) {
-            GPScore sc = loadedLeaderBoard.GetScore(i, GPBoardTimeSpan.ALL_TIME, GPCollectionType.FRIENDS);
+            GPScore sc = loadedLeaderBoard.GetScore(i + 1, GPBoardTimeSpan.ALL_TIME, GPCollectionType.FRIENDS);
             GooglePlayerTemplate player = SA_Singleton<GooglePlayManager>.instance.GetPlayerById(sc.playerId);
             infos[i].playerName.text = player.name;
             if (player.hasIconImage) {

@@ -633,7 +633,7 @@ public class MainScript : MonoBehaviour
 			// Each upgrade point shortens the throw cooldown by 1/15 second, from a base of 0.7
 			// seconds. If the cooldown reaches zero or below, WaitForSeconds returns on the next
 			// frame.
-			float dD = uL.delayDropM/15;
+			float dD = uL.delayDropM/15f;
 			delayDropMail = dD;
 			yield return new WaitForSeconds(0.7f-dD);
 			dropMail = false;
@@ -767,7 +767,7 @@ public class MainScript : MonoBehaviour
 	}
 
 	void CreateDouble(stCell cell){
-		float p = uL.chanceDoubleC / 50;
+		float p = uL.chanceDoubleC / 50f;
 		// The base chance is 2%; each point of the upgrade adds 2% (chanceDoubleC / 50). For
 		// example, 5 points gives a threshold of 0.98 - 0.1 = 0.88, which is 12%.
 		if(Random.Range(0.0f, 1.0f) > 0.98f - p){
@@ -779,7 +779,7 @@ public class MainScript : MonoBehaviour
 	}
 
 	void CreateMagnet(stCell cell){
-		float p = uL.chanceMagnet / 50;
+		float p = uL.chanceMagnet / 50f;
 		if(Random.Range(0.0f, 1.0f) > 0.98f - p){
 			GameObject sphere = (GameObject)Instantiate (bonuses [1], new Vector3 (0.45f * Random.Range (-1, 2), cell.CellPosition.y + 0.86f, cell.CellPosition.z + 3.0f), Quaternion.identity);
 			cell.magnetList.Add(sphere);
@@ -787,7 +787,7 @@ public class MainScript : MonoBehaviour
 	}
 
 	void CreateShield(stCell cell){
-		float p = uL.chanceShield / 50;
+		float p = uL.chanceShield / 50f;
 if(Random.Range(0.0f, 1.0f) > 0.98f - p){
 			GameObject cube = (GameObject)Instantiate (bonuses [2], new Vector3 (0.45f * Random.Range (-1, 2), cell.CellPosition.y + 0.86f, cell.CellPosition.z + 4.0f), Quaternion.identity);
 			cell.shieldList.Add(cube);

@@ -44,9 +44,7 @@ public class Trening : MonoBehaviour {
 				case 0:
 					myT.text = "Tilt left!";
 					myT.color = Color.red;
-					// Tilting left jumps straight to "Tilt right", so dropcount 1 is never reached
-					// from here.
-					if(Input.acceleration.x<-0.3f) dropcount = 2;
+					if(Input.acceleration.x<-0.3f) dropcount = 1;
 					break;
 				case 1:
 					myT.text = "Align!";

@@ -38,6 +38,7 @@ public class UpgradesList : MonoBehaviour {
 		coinsHave = PlayerPrefs.GetInt("Coins");
 		cNow= coinsHave;
 		cNext = coinsHave;
+		StartCoroutine(UpdateStarsdelay());
 
 	
 	}
@@ -298,6 +299,7 @@ public class UpgradesList : MonoBehaviour {
 			PlayerPrefs.SetInt("Coins",coinsHave);
 			// Only the target changes; Update animates the shown number down to it.
 			cNext = coinsHave;
+			StartCoroutine(UpdateStarsdelay());
 			return true;
 
 		}
