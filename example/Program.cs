@@ -61,7 +61,8 @@ public static class Program
 
 	static string Board => (string)typeof(GPS).GetField("LEADERBOARD_ID", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
 
-	// A button press: Target is a script type in the scene, or an object's name for SetActive.
+	// A button press: Target is a script type in the scene, or an object's name for SetActive (or
+	// for a slider's value, as dragging it sets).
 	static void Tap(string target, string arg)
 	{
 		int dot = target.LastIndexOf('.');
@@ -71,6 +72,7 @@ public static class Program
 		{
 			var go = Host.objects.FirstOrDefault(g => g.name == type);
 			if (go != null && method == "SetActive") go.SetActive(bool.Parse(arg));
+			else if (go?.GetComponent<Slider>() is Slider slider && method == "value") slider.value = F(arg);
 			else Console.WriteLine("nothing to tap: " + target);
 			return;
 		}
