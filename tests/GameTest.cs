@@ -49,39 +49,45 @@ public abstract class GameTest : IDisposable
 	protected static MainScript Main => Script<MainScript>();
 	protected static Transform Player => Obj("Player")?.transform;
 
-	/// <summary>Gives the rider a shield lasting that long, as picking one up does.</summary>
+	/// <summary>Gives the rider a shield lasting that long, as picking one up does (0: none).</summary>
 	protected static void Shield(float seconds)
 	{
-		Main._shieldon = true;
+		Main._shieldon = seconds > 0;
 		typeof(MainScript).GetField("_timeShield", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(Main, seconds);
 	}
 
-	/// <summary>Rides shielded (so nothing but a fence or the clock ends the run) until the condition
-	/// holds; returns false at the time limit.</summary>
+	/// <summary>Rides with a shield kept up (so nothing but a fence or the clock ends the run) until
+	/// the condition holds; returns false at the time limit.</summary>
 	protected static bool RideShielded(Func<bool> until, float seconds = 60)
 	{
-		Shield(seconds);
 		for (int i = 0; i < seconds * 30; i++)
 		{
+			Shield(60);
 			if (until()) return true;
 			Host.Frame(Program.Step);
 		}
 		return false;
 	}
 
-	/// <summary>The nearest object of that name still ahead of the rider.</summary>
-	protected static GameObject Ahead(string name, float within = 12) => Host.objects
-		.Where(g => g.name == name && g.activeInHierarchy && g.transform.position.z > Player.position.z && g.transform.position.z < Player.position.z + within)
+	/// <summary>The nearest object whose name starts so, still ahead of the rider.</summary>
+	protected static GameObject Ahead(string name, float within = 8) => Host.objects
+		.Where(g => g.name.StartsWith(name) && g.activeInHierarchy && g.transform.position.z > Player.position.z + 0.5f && g.transform.position.z < Player.position.z + within)
 		.OrderBy(g => g.transform.position.z).FirstOrDefault();
 
-	/// <summary>Tilts the phone toward the target's lane, a frame at a time, as a player would, until
-	/// the target is gone or passed; a shield, if any, is dropped once the target is that near.</summary>
-	protected static void SteerInto(GameObject target, float unshieldWithin = 0)
+	/// <summary>Tilts the phone toward the lane where the target will be when the rider gets there,
+	/// a frame at a time, as a player would, until the target is gone or passed. A shield that the
+	/// rider has is kept up until the target is that near.</summary>
+	protected static void SteerInto(GameObject target, float unshieldWithin = float.MinValue)
 	{
+		bool shielded = Main._shieldon;
+		float lastX = target.transform.position.x;
 		for (int i = 0; i < 300 && target != null && Player != null && target.transform.position.z > Player.position.z - 0.5f; i++)
 		{
-			Input.SetTilt(Mathf.Clamp((target.transform.position.x - Player.position.x) * 2, -1, 1));
-			if (target.transform.position.z - Player.position.z < unshieldWithin) Shield(0);
+			Vector3 t = target.transform.position, p = Player.position;
+			float arrival = (t.z - p.z) / (Main.playerRunSpeed * 6), aim = Mathf.Clamp(t.x + (t.x - lastX) / Program.Step * arrival, -1.1f, 1.1f);
+			lastX = t.x;
+			Input.SetTilt(Mathf.Clamp((aim - p.x) * 2, -1, 1));
+			if (shielded) Shield(t.z - p.z < unshieldWithin ? 0 : 60);
 			Host.Frame(Program.Step);
 		}
 		Input.SetTilt(0);
