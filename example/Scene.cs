@@ -186,7 +186,7 @@ public static class Scene
 		ms.ClearW = Cell("ClearW", c => Spin<Rotate>(Obj("Windmill", c, 3, 2, 1)));
 		ms.CrossRoadW = Cell("CrossRoadW", c =>
 		{
-			Obj("Cars", c, 0, 0, 3).AddComponent<Perecrestok>().cars = new[] { null, null, Car("CarRed"), Car("CarBlue"), Car("Truck") };
+			Obj("Crossing", c, 0, 0, 3).AddComponent<Perecrestok>().cars = new[] { null, null, Car("CarRed"), Car("CarBlue"), Car("Truck") };
 			Obj("Zebra", c, 0, 0, 1.5f).AddComponent<ITilePerehod>().people = new[] { null, Walker("Walker1"), Walker("Walker2") };
 			Spin<Rotate_b>(Obj("Sign", c, -2.5f, 2, 3));
 		});
