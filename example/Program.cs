@@ -26,6 +26,7 @@ public static class Program
 		Host.quit = false;
 		Host.sceneBuilder = Scene.Build;
 		Host.LoadScene();
+		Host.Frame(Step);
 	}
 
 	public static void Wait(float seconds) { for (int i = (int)Math.Round(seconds / Step); i > 0 && !Host.quit; i--) Host.Frame(Step); }

@@ -76,10 +76,10 @@ public static class Scene
 	// thrown paper lands. Rotated by 180 degrees it stands on the right.
 	static GameObject House(int n, string mailTag)
 	{
-		var h = Prefab("House" + n);
+		var h = Obj("House" + n);
 		Obj("HouseBody", h, -3.2f);
 		Box(Obj("Mailbox", h, -1.6f, 0.65f, 0, mailTag), 0.5f, 0.8f, 0.8f);
-		return h;
+		return Host.MarkPrefab(h);
 	}
 
 	public static void Build()
