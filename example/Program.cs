@@ -17,13 +17,14 @@ public static class Program
 		Start();
 		string line;
 		while (!Host.quit && (line = Console.ReadLine()) != null) Run(line);
-		if (!Host.quit) Run("quit");
+		Host.Send("OnApplicationQuit");
 	}
 
 	public static void Start()
 	{
 		CultureInfo.DefaultThreadCurrentCulture = CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
 		Host.quit = false;
+		Time.timeScale = 1;
 		Host.sceneBuilder = Scene.Build;
 		Host.LoadScene();
 		Host.Frame(Step);
@@ -55,7 +56,7 @@ public static class Program
 			case "seed": UnityEngine.Random.InitState(int.Parse(a[1])); break;
 			case "show": Show(); break;
 			case "inspect": Inspect(string.Join(" ", a.Skip(1))); break;
-			case "quit": Host.Send("OnApplicationQuit"); Host.quit = true; break;
+			case "quit": Host.quit = true; break;
 			default: Console.WriteLine("unknown command: " + line); break;
 		}
 	}

@@ -8,7 +8,7 @@ using UnityEngine;
 using UnionAssets.FLE;
 
 namespace UnionAssets.FLE {
-	public class CEvent { public string name; public object data; }
+	public class CEvent { public object data; }
 
 	public class EventDispatcher : MonoBehaviour {
 		readonly Dictionary<string, List<Delegate>> listeners = new();
@@ -26,7 +26,7 @@ namespace UnionAssets.FLE {
 
 		// Calls a copy of the list, so a listener may remove itself while being called.
 		public void dispatch(string name, object data) {
-			CEvent e = new CEvent { name = name, data = data };
+			CEvent e = new CEvent { data = data };
 			foreach (Delegate d in For(name).ToArray())
 				if (d is Action a) a(); else ((Action<CEvent>)d)(e);
 		}
@@ -49,9 +49,9 @@ public enum GoogleGender { Unknown, Male, Female }
 public class AndroidAdMobController : EventDispatcher {
 	public const string INTERSTITIAL_AD_LOADED = "interstitial_ad_loaded";
 	public const string INTERSTITIAL_AD_OPENED = "interstitial_ad_opened";
-	public string bannerUnitId, interstitialUnitId;
-	public GoogleGender gender;
-	public bool childDirected;
+	string bannerUnitId, interstitialUnitId;
+	GoogleGender gender;
+	bool childDirected;
 
 	public void Init(string unitId) => bannerUnitId = unitId;
 	public void SetInterstisialsUnitID(string unitId) => interstitialUnitId = unitId;

@@ -191,7 +191,7 @@ namespace UnityEngine
 	public class Rigidbody : Component
 	{
 		public float mass = 1;
-		public bool isKinematic, useGravity = true;
+		public bool isKinematic;
 		public Vector3 velocity;
 		public void AddForce(Vector3 force) => AddForce(force, ForceMode.Force);
 		public void AddForce(Vector3 force, ForceMode mode) => velocity += force / mass * (mode == ForceMode.Impulse ? 1 : 0.02f);
@@ -238,7 +238,7 @@ namespace UnityEngine
 
 	public static class Time
 	{
-		public static float deltaTime, time, timeScale = 1;
+		public static float deltaTime, timeScale = 1;
 	}
 
 	public static class Random
@@ -330,12 +330,12 @@ namespace UnityEngine
 
 		public static void LoadScene() { Clear(); sceneBuilder?.Invoke(); }
 
-		/// <summary>Empties the scene and the engine's clocks (a fresh start).</summary>
+		/// <summary>Empties the scene, with its coroutines, pending destroys, contacts and touches.</summary>
 		public static void Clear()
 		{
 			foreach (var g in scene.ToList()) DestroyNow(g);
 			scene.Clear(); coroutines.Clear(); pendingDestroys.Clear(); touching.Clear(); Input.touches.Clear();
-			Time.timeScale = 1; Time.time = 0; reload = false;
+			reload = false;
 		}
 
 		static IEnumerable<MonoBehaviour> Live() => scene.ToList().Where(g => g.activeInHierarchy)
@@ -354,7 +354,7 @@ namespace UnityEngine
 			}
 			if (m == null || b.destroyed) return;
 			try { m.Invoke(b, args); }
-			catch (TargetInvocationException e) { Console.WriteLine("[Exception] " + b.GetType().Name + "." + message + ": " + e.InnerException); }
+			catch (TargetInvocationException e) { Console.WriteLine("[Exception] " + b.GetType().Name + "." + message + ": " + e.InnerException.GetType().Name + ": " + e.InnerException.Message); }
 		}
 
 		/// <summary>Runs one frame of the given length, in Unity's order.</summary>
@@ -362,7 +362,6 @@ namespace UnityEngine
 		{
 			frame++;
 			Time.deltaTime = step * Time.timeScale;
-			Time.time += Time.deltaTime;
 			StartFresh();
 			Physics();
 			StartFresh();
@@ -400,7 +399,7 @@ namespace UnityEngine
 			{
 				if (!co.routine.MoveNext()) return false;
 			}
-			catch (Exception e) { Console.WriteLine("[Exception] coroutine: " + e); return false; }
+			catch (Exception e) { Console.WriteLine("[Exception] coroutine of " + co.owner.GetType().Name + ": " + e.GetType().Name + ": " + e.Message); return false; }
 			co.wait = co.routine.Current is WaitForSeconds w ? w.seconds : 0;
 			return true;
 		}
@@ -409,7 +408,7 @@ namespace UnityEngine
 		{
 			foreach (var rb in scene.ToList().Where(g => g.activeInHierarchy).Select(g => g.rigidbody).Where(r => r != null && !r.isKinematic))
 			{
-				if (rb.useGravity) rb.velocity += new Vector3(0, -9.81f, 0) * Time.deltaTime;
+				rb.velocity += new Vector3(0, -9.81f, 0) * Time.deltaTime;
 				rb.transform.position += rb.velocity * Time.deltaTime;
 			}
 			var cols = scene.Where(g => g.activeInHierarchy).SelectMany(g => g.components).OfType<BoxCollider>().Where(c => !c.destroyed).ToList();
