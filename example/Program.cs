@@ -102,7 +102,7 @@ public static class Program
 		}
 	}
 
-	static bool Under(GameObject g, GameObject root) { for (var t = g.transform; t != null; t = t.parent) if (t.gameObject == root) return true; return false; }
+	public static bool Under(GameObject g, GameObject root) { for (var t = g.transform; t != null; t = t.parent) if (t.gameObject == root) return true; return false; }
 
 	static void Inspect(string name)
 	{

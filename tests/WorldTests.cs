@@ -84,8 +84,7 @@ public class WorldTests : GameTest
 	{
 		Launch();
 		Play();
-		bool Under(Transform t, GameObject cell) => t != null && (t == cell.transform || Under(t.parent, cell));
-		Transform Near(string name, string cell) => Host.objects.First(g => g.name.StartsWith(name) && Under(g.transform, Ahead(cell, 10))).transform;
+		Transform Near(string name, string cell) => Host.objects.First(g => g.name.StartsWith(name) && Program.Under(g, Ahead(cell, 10))).transform;
 		Assert.True(RideShielded(() => Ahead("CrossRoadW", 10) != null, 200));
 		Transform car = Near("Car", "CrossRoadW"), walker = Near("Walker", "CrossRoadW"), prop = Obj("Windmill").transform;
 		Vector3 c = car.position, w = walker.position;
