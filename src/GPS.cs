@@ -37,6 +37,16 @@ public class GPS : MonoBehaviour {
         SA_Singleton<GooglePlayConnection>.instance.connect();
     }
 
+    void OnDestroy() {
+        SA_Singleton<GooglePlayConnection>.instance.removeEventListener("player_connected", OnPlayerConnected);
+        SA_Singleton<GooglePlayConnection>.instance.removeEventListener("player_disconnected", OnPlayerDisconnected);
+        GooglePlayConnection.ActionConnectionResultReceived -= ActionConnectionResultReceived;
+        SA_Singleton<GooglePlayManager>.instance.removeEventListener("achievements_loaded", OnAchievementsLoaded);
+        SA_Singleton<GooglePlayManager>.instance.removeEventListener("achievement_updated", OnAchievementUpdated);
+        SA_Singleton<GooglePlayManager>.instance.removeEventListener("score_submited", OnScoreSubmited);
+        SA_Singleton<GooglePlayManager>.instance.removeEventListener("score_request_received", OnScoreListLoaded);
+    }
+
     void Update(){
         if (game && loaded){
             t += Time.deltaTime;
@@ -161,6 +171,7 @@ public class GPS : MonoBehaviour {
     public void Sort() {
         for (int i = 0; i < infos.Length; i++) {
             GPScore sc = loadedLeaderBoard.GetScore(i + 1, GPBoardTimeSpan.ALL_TIME, GPCollectionType.FRIENDS);
+            if (sc == null) continue;
             GooglePlayerTemplate player = SA_Singleton<GooglePlayManager>.instance.GetPlayerById(sc.playerId);
             infos[i].playerName.text = player.name;
             if (player.hasIconImage) {
@@ -180,7 +191,7 @@ public class GPS : MonoBehaviour {
 
     void OnPlayerDisconnected() {
         Color c = Color.white;
-        c.a = 100;
+        c.a = 100 / 255f;
         rating.interactable = false;
         rating.image.color = c;
         gps.SetActive(true);

@@ -9,10 +9,8 @@ public class LoadColorDoll : MonoBehaviour {
     public AudioClip trash;
 	
 	void Start() {
-        // Missing keys read as 0, so an all-zero first rider colour is treated as nothing saved
-        // and defaults stay.
-        Vector3 v = new Vector3(PlayerPrefs.GetFloat("PlayerColor" + 0 + "x"), PlayerPrefs.GetFloat("PlayerColor" + 0 + "y"), PlayerPrefs.GetFloat("PlayerColor" + 0 + "z"));
-          if(v != Vector3.zero)  { LoadData(); }
+        // With no saved first rider colour, nothing was saved and defaults stay.
+          if(PlayerPrefs.HasKey("PlayerColor0x"))  { LoadData(); }
     }
 
    void OnTriggerEnter(Collider other)
@@ -51,19 +49,19 @@ public class LoadColorDoll : MonoBehaviour {
 
     void LoadData()
     {
-        // Requires at least 8 rider, 9 bike and 2 materials per wheel; alpha is always forced to
+        // Requires at least 8 rider, 10 bike and 3 materials per wheel; alpha is always forced to
         // 1.
         for (int i = 0; i < 8; i++)
         {
             Vector4 col = new Vector4(PlayerPrefs.GetFloat("PlayerColor" + i + "x"), PlayerPrefs.GetFloat("PlayerColor" + i + "y"), PlayerPrefs.GetFloat("PlayerColor" + i + "z"), 1);
             Pl.renderer.materials[i].color = col;
         }
-        for (int i = 0; i < 9; i++)
+        for (int i = 0; i < 10; i++)
         {
             Vector4 col = new Vector4(PlayerPrefs.GetFloat("BikeColor" + i + "x"), PlayerPrefs.GetFloat("BikeColor" + i + "y"), PlayerPrefs.GetFloat("BikeColor" + i + "z"), 1);
             Bk.renderer.materials[i].color = col;
         }
-        for (int i = 0; i < 2; i++)
+        for (int i = 0; i < 3; i++)
         {
             Vector4 col = new Vector4(PlayerPrefs.GetFloat("WheelColor" + i + "x"), PlayerPrefs.GetFloat("WheelColor" + i + "y"), PlayerPrefs.GetFloat("WheelColor" + i + "z"), 1);
             // Both wheels share the same saved colours.

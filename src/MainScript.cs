@@ -475,6 +475,9 @@ public class MainScript : MonoBehaviour
 			distanceRun = 0;
 
 			coinsCollected = 0;
+			scoreTimeDistance[0].text = "0";
+			scoreTimeDistance[0].color = Color.white;
+			_shieldon = _magnet = _doubleCoins = false;
 			// The run clock starts at 60 seconds, plus 2 seconds for each point of the moreStartT
 			// upgrade.
 			timeRun = 60 + uL.moreStartT * 2;

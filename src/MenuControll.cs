@@ -104,6 +104,8 @@ public class MenuControll : MonoBehaviour {
 	tGameMenu.SetActive(true);
 	game = true;
 	menu = false;
+	// A new run starts with no buffs, so LateUpdate hides the bars left from the last one.
+	timerM = timerD = timerS = -1;
 	}
 	
 	public void DellGui()

@@ -24,11 +24,7 @@ public class Pl_Anima : MonoBehaviour {
 	void Start ()
 	{
 		//Check! saved settings
-		Vector3 tempSaveCheck = new Vector3
-		(PlayerPrefs.GetFloat("PlayerColor" + 0 + "x"),PlayerPrefs.GetFloat("PlayerColor" + 0 + "y"),PlayerPrefs.GetFloat("PlayerColor" + 0 + "z"));
-		// Only an all-black saved first player colour looks unsaved, so such a colour is never
-		// loaded.
-		if(tempSaveCheck != Vector3.zero)
+		if(PlayerPrefs.HasKey("PlayerColor0x"))
 		{
 		LoadData();
 		}

@@ -19,13 +19,10 @@ public class PlayerListener : MonoBehaviour {
 	{
 	// The MainScript must sit on an object tagged "Respawn".
 	myCS = GameObject.FindGameObjectWithTag("Respawn").GetComponent<MainScript>();
-	// is Playercolor.x = 0 ?
+	// is Playercolor saved ?
 	
 		// if we got tag we check value first. 'Playercolor' and change color player
-		Vector3 tempSaveCheck = new Vector3
-		(PlayerPrefs.GetFloat("PlayerColor" + 0 + "x"),PlayerPrefs.GetFloat("PlayerColor" + 0 + "y"),PlayerPrefs.GetFloat("PlayerColor" + 0 + "z"));
-
-		if(tempSaveCheck != Vector3.zero)
+		if(PlayerPrefs.HasKey("PlayerColor0x"))
 		{
 		LoadData();
 		}
@@ -143,9 +140,7 @@ public class PlayerListener : MonoBehaviour {
 			Pl.renderer.materials[t].color = temp;
 			}
 			
-			// These bounds are smaller than in Pl_Anima, so bike slot 9 and wheel slot 2 keep
-			// their default colours here.
-			for(int t = 0; t < 9; t++)
+			for(int t = 0; t < 10; t++)
 			{
 				if(t == 3 || t == 8)
 				{
@@ -156,7 +151,7 @@ public class PlayerListener : MonoBehaviour {
 			Bk.renderer.materials[t].color = temp;
 			}
 			
-			for(int t = 0; t < 2; t++)
+			for(int t = 0; t < 3; t++)
 			{
 			Vector4 temp = new Vector4
 			(PlayerPrefs.GetFloat("WheelColor" + t + "x"),PlayerPrefs.GetFloat("WheelColor" + t + "y"),PlayerPrefs.GetFloat("WheelColor" + t + "z"),1);

@@ -319,7 +319,7 @@ public class UpgradesList : MonoBehaviour {
 	/// </summary>
 	IEnumerator ErrorShow(int but)
 	{
-		Color myColor = new Color(246,246,246,255);
+		Color myColor = new Color32(246,246,246,255);
 		yield return new WaitForSeconds(0.25f);
 		buttons[but].color = Color.red;
 		yield return new WaitForSeconds(0.25f);

@@ -33,10 +33,12 @@ namespace UnionAssets.FLE {
 	}
 }
 
-// One live T, made on first use and made again once destroyed.
+// One live T, made on first use and made again once destroyed; like the plug-in's services, it
+// outlives a scene load.
 public static class SA_Singleton<T> where T : MonoBehaviour {
 	static T held;
-	public static T instance => held != null ? held : (held = new GameObject(typeof(T).Name).AddComponent<T>());
+	public static T instance => held != null ? held : (held = Kept(new GameObject(typeof(T).Name)).AddComponent<T>());
+	static GameObject Kept(GameObject g) { UnityEngine.Object.DontDestroyOnLoad(g); return g; }
 	internal static bool exists => held != null;
 }
 

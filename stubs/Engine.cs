@@ -36,12 +36,15 @@ namespace UnityEngine
 		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) => Host.Clone((GameObject)original, position, rotation);
 		public static void Destroy(Object obj) => Destroy(obj, 0);
 		public static void Destroy(Object obj, float t) { if (obj != null) Host.pendingDestroys.Add((obj, t)); }
+		public static void DontDestroyOnLoad(Object target) => ((GameObject)target).kept = true;
 	}
+
+	public class MissingReferenceException : Exception { public MissingReferenceException(string message) : base(message) { } }
 
 	public sealed class GameObject : Object
 	{
 		public string tag = "Untagged";
-		internal bool active = true, isAsset;
+		internal bool active = true, isAsset, kept;
 		internal readonly List<Component> components = new List<Component>();
 		public Transform transform { get; }
 
@@ -55,7 +58,11 @@ namespace UnityEngine
 
 		public bool activeSelf => active;
 		public bool activeInHierarchy => active && !destroyed && (transform.parent is null || transform.parent.gameObject.activeInHierarchy);
-		public void SetActive(bool value) => active = value;
+		public void SetActive(bool value)
+		{
+			if (destroyed) throw new MissingReferenceException("The GameObject " + name + " has been destroyed but you are still trying to access it.");
+			active = value;
+		}
 		public bool CompareTag(string t) => tag == t;
 		public T AddComponent<T>() where T : Component => (T)AddComponent(typeof(T));
 		public Component AddComponent(Type type)
@@ -291,6 +298,7 @@ namespace UnityEngine
 		public static float GetFloat(string key) => Get(key, "f:") is string s ? float.Parse(s, CultureInfo.InvariantCulture) : 0;
 		public static void SetInt(string key, int value) => Set(key, "i:" + value.ToString(CultureInfo.InvariantCulture));
 		public static void SetFloat(string key, float value) => Set(key, "f:" + value.ToString("R", CultureInfo.InvariantCulture));
+		public static bool HasKey(string key) => Data.ContainsKey(key);
 		public static void DeleteAll() { Data.Clear(); File.WriteAllText(path, ""); }
 	}
 
@@ -330,11 +338,12 @@ namespace UnityEngine
 
 		public static void LoadScene() { Clear(); sceneBuilder?.Invoke(); }
 
-		/// <summary>Empties the scene, with its coroutines, pending destroys, contacts and touches.</summary>
-		public static void Clear()
+		/// <summary>Empties the scene, with its coroutines, pending destroys, contacts and touches; the
+		/// objects kept on load go too when all is set.</summary>
+		public static void Clear(bool all = false)
 		{
-			foreach (var g in scene.ToList()) DestroyNow(g);
-			scene.Clear(); coroutines.Clear(); pendingDestroys.Clear(); touching.Clear(); Input.touches.Clear();
+			foreach (var g in scene.OrderBy(g => g.kept).ToList()) if (all || !g.kept) DestroyNow(g);
+			scene.RemoveAll(g => g.destroyed); coroutines.Clear(); pendingDestroys.Clear(); touching.Clear(); Input.touches.Clear();
 			reload = false;
 		}
 
@@ -437,10 +446,12 @@ namespace UnityEngine
 		internal static void DestroyNow(Object obj)
 		{
 			if (obj.destroyed) return;
+			if (obj is MonoBehaviour b && b.started) Send(b, "OnDestroy");
 			if (obj is Component c) { c.destroyed = true; c.gameObject.components.Remove(c); return; }
 			var go = (GameObject)obj;
 			foreach (var child in go.transform.children.ToList()) DestroyNow(child.gameObject);
 			go.transform.parent?.children.Remove(go.transform);
+			foreach (var comp in go.components.OfType<MonoBehaviour>().Where(b => b.started).ToList()) Send(comp, "OnDestroy");
 			foreach (var comp in go.components) comp.destroyed = true;
 			go.transform.destroyed = go.destroyed = true;
 			scene.Remove(go);

@@ -18,6 +18,7 @@ public abstract class GameTest : IDisposable
 	protected GameTest()
 	{
 		PlayerPrefs.path = Path.GetTempFileName();
+		Host.Clear(all: true);
 		GooglePlayManager.Reset();
 		Advertisement.Reset();
 		Input.SetTilt(0);

@@ -22,6 +22,11 @@ public class GpsTests : GameTest
 		Assert.True(Pressable("LeaderboardButton") && !Obj("SignInButton").activeSelf);
 		Run("tap MenuControll.ConnectedGPS False");
 		Assert.True(!Pressable("LeaderboardButton") && Obj("SignInButton").activeSelf);
+		Run("tap MainScript.BackToMM", "wait 0.1", "tap GPS.ConnectGPS");
+		Assert.True(!Pressable("LeaderboardButton") && Obj("SignInButton").activeSelf);
+		Run("achievement runner_1000");
+		Assert.Equal(2, screen.ToString().Split("[Popup] Achievment Updated").Length);
+		Assert.False(Printed("[Exception]"));
 	}
 
 	[Fact]
@@ -55,6 +60,9 @@ public class GpsTests : GameTest
 		Assert.False(Obj("Friend2").activeSelf);
 		Assert.True(Obj("MeRow").activeSelf);
 		Assert.Equal(new[] { 2, 1 }, new[] { Pos("Friend1"), Pos("MeRow") });
+		Run("tap GPS.Sort");
+		Assert.False(Printed("[Exception]"));
+		Assert.Equal("Ann", Text("Friend1Name"));
 	}
 
 	[Fact]

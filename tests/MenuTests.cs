@@ -75,6 +75,7 @@ public class MenuTests : GameTest
 		var palette = Script<Pl_Anima>().myColors[1];
 		Assert.Equal(palette.b, Colour("Wheel1", 1).b, 2);
 		Assert.Equal(Colour("Wheel1", 1), Colour("Wheel2", 1));
+		Run("tap Pl_Anima.GoPro True", "tap Pl_Anima.GetItem 9", "tap RedSlider.value 0.3", "wait 0.1", "tap Pl_Anima.GetItem 12", "tap RedSlider.value 0.7", "wait 0.1");
 		var rider = Obj("MenuRider").transform;
 		float yaw = rider.eulerAngles.y;
 		Run("wait 0.5");
@@ -86,7 +87,11 @@ public class MenuTests : GameTest
 		Run("tap MainScript.BackToMM", "wait 0.1");
 		Assert.Equal(new Color(0.2f, 0.4f, 0.6f), Colour("Rider", 0));
 		Play();
-		Assert.Equal(new Color(0.2f, 0.4f, 0.6f), Host.objects.First(g => g.name == "Rider" && g.transform.parent == Player).GetComponent<Renderer>().materials[0].color);
+		Color InGame(string part, int slot) => Host.objects.First(g => g.name == part && g.transform.parent == Player).GetComponent<Renderer>().materials[slot].color;
+		Assert.Equal(new Color(0.2f, 0.4f, 0.6f), InGame("Rider", 0));
+		Assert.Equal(0.3f, InGame("Bike", 9).r, 2);
+		Assert.Equal(0.7f, InGame("Wheel1", 2).r, 2);
+		Assert.Equal(0.7f, InGame("Wheel2", 2).r, 2);
 	}
 
 	[Fact]

@@ -95,5 +95,7 @@ public class PickupTests : GameTest
 		PickUp("Shield");
 		Run("wait 1");
 		Assert.InRange(Fill("ShieldBar"), 0.84f, 0.87f); // 7 s
+		Run("tilt 1", "wait 1.5", "tilt 0", "tap MainScript.RestartGame", "wait 0.1");
+		Assert.False(Main._shieldon || Obj("ShieldBar").activeSelf, "a new run starts without the last one's shield");
 	}
 }

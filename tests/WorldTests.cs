@@ -66,6 +66,7 @@ public class WorldTests : GameTest
 	public void TheFallenRiderWearsTheSavedColoursAndKnocksThingsOver()
 	{
 		PlayerPrefs.SetFloat("PlayerColor0x", 0.5f);
+		PlayerPrefs.SetFloat("BikeColor9x", 0.5f);
 		Launch();
 		Play();
 		Assert.True(RideShielded(() => Ahead("Boxes", 30) != null, 200));
@@ -73,6 +74,7 @@ public class WorldTests : GameTest
 		Run("tilt 1", "wait 1.5");
 		var ragdoll = Obj("Ragdoll");
 		Assert.Equal(new Color(0.5f, 0, 0), Host.objects.First(g => g.name == "Rider" && g.transform.parent == ragdoll.transform).renderer.materials[0].color);
+		Assert.Equal(new Color(0.5f, 0, 0), Host.objects.First(g => g.name == "Bike" && g.transform.parent == ragdoll.transform).renderer.materials[9].color);
 		block.transform.position = ragdoll.transform.position + new Vector3(0, -0.5f, 1.5f);
 		Run("wait 0.2");
 		Assert.Equal("", block.tag);
