@@ -343,7 +343,7 @@ namespace UnityEngine
 		public static void Clear(bool all = false)
 		{
 			foreach (var g in scene.OrderBy(g => g.kept).ToList()) if (all || !g.kept) DestroyNow(g);
-			scene.RemoveAll(g => g.destroyed); coroutines.Clear(); pendingDestroys.Clear(); touching.Clear(); Input.touches.Clear();
+			coroutines.Clear(); pendingDestroys.Clear(); touching.Clear(); Input.touches.Clear();
 			reload = false;
 		}
 
