@@ -60,7 +60,7 @@ public class MainScript : MonoBehaviour
 		bool _magnet, _doubleCoins, vibration;
 		public bool _shieldon;
 		float _timeShield,_timeMagnet,_timeDoubleCoins,delayDropMail;
-		int _mnoshitelcoin;
+		int _coinMultiplier;
 
 		public float timeRun;
 	GameObject player;
@@ -362,9 +362,9 @@ public class MainScript : MonoBehaviour
 					AudioSource.PlayClipAtPoint(CoinCollect, player.transform.position);
 					Destroy(my_cells[c].coinsList[i]);
 					my_cells[c].coinsList.RemoveAt(i);
-					// _mnoshitelcoin is the coin multiplier: 1 normally and 2 while double coins
-					// is active. CreatePlayer resets it, and UpdateDoubleCoins sets it to 2.
-					coinsCollected += _mnoshitelcoin;
+					// The multiplier is 1 normally and 2 while double coins is active. CreatePlayer
+					// resets it, and UpdateDoubleCoins sets it to 2.
+					coinsCollected += _coinMultiplier;
 					if (coinsCollected > 0){
 						// The "#" format prints an empty string for 0, which is why zero is
 						// written out explicitly in the else branch.
@@ -416,7 +416,7 @@ public class MainScript : MonoBehaviour
 						my_cells[c].dcList.RemoveAt(i);
 						_doubleCoins = true;
 						scoreTimeDistance[0].color = Color.green;
-						_mnoshitelcoin = 2;
+						_coinMultiplier = 2;
 						_timeDoubleCoins = 7 + uL.moreTimeDoubleC;
 						mCo.GoDoubleCoins(_timeDoubleCoins);
 					}
@@ -482,7 +482,7 @@ public class MainScript : MonoBehaviour
 			// upgrade.
 			timeRun = 60 + uL.moreStartT * 2;
 			scoreTimeDistance[1].color = Color.white;
-			_mnoshitelcoin = 1;
+			_coinMultiplier = 1;
 			mCo.GoGame();
 
 
@@ -616,7 +616,7 @@ public class MainScript : MonoBehaviour
 			if (_doubleCoins) {
 				_timeDoubleCoins -= Time.deltaTime;
 				if (_timeDoubleCoins <= 0){
-					_mnoshitelcoin = 1;
+					_coinMultiplier = 1;
 					scoreTimeDistance[0].color = Color.white;
 					_doubleCoins = false;
 				}

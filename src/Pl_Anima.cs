@@ -11,7 +11,7 @@ public class Pl_Anima : MonoBehaviour {
 	// golobal referense on UI object
 	public Image showColorPro,showColorCas;
 	
-	bool ch_bool;
+	bool playerSelected;
 	bool colorChange;
 	bool pro;
 	int  slotMat;
@@ -19,7 +19,7 @@ public class Pl_Anima : MonoBehaviour {
 	public Slider [] pl_Sliders;
 	public Color [] myColors;
 	Color curentColor;
-	int changetColor;
+	int colorIndex;
 	
 	void Start ()
 	{
@@ -33,7 +33,7 @@ public class Pl_Anima : MonoBehaviour {
 	animation["Ride_1"].speed = 0.7f;
 	animation["Ride_2"].speed = 0.6f;
 	
-	ch_bool = true;
+	playerSelected = true;
 	
 	Vector4 temp = Pl.renderer.materials[0].color;
 	pl_Sliders[0].value = temp.x; pl_Sliders[1].value = temp.y; pl_Sliders[2].value = temp.z;
@@ -118,12 +118,12 @@ public class Pl_Anima : MonoBehaviour {
 	 if(pro)
 		{
 		// change material color
-			if(ch_bool == true)
+			if(playerSelected == true)
 			{
 			Pl.renderer.materials[slotMat].color = new Vector4(pl_Sliders[0].value,pl_Sliders[1].value,
 			pl_Sliders[2].value,1.0f);
 			}
-			else if(ch_bool == false)
+			else if(playerSelected == false)
 			{
 				// Slots 0 to 9 are bike materials; 10 and up map to wheel material slot minus 10,
 				// set on both wheels alike.
@@ -150,11 +150,11 @@ public class Pl_Anima : MonoBehaviour {
 			
 		else 
 		{
-			if(ch_bool == true)
+			if(playerSelected == true)
 			{
 			Pl.renderer.materials[slotMat].color = curentColor;
 			}
-			else if(ch_bool == false)
+			else if(playerSelected == false)
 			{
 				if(slotMat < 10)
 				{		
@@ -209,12 +209,12 @@ public class Pl_Anima : MonoBehaviour {
 	// have 2 button for select what we want seeing : player or bmx
 	public void GoPl()
 	{
-	ch_bool = true;
+	playerSelected = true;
 	}
 	
 	public void GoBk()
 	{
-	ch_bool = false;
+	playerSelected = false;
 	}
 	
 	// Set curent color for player
@@ -223,36 +223,36 @@ public class Pl_Anima : MonoBehaviour {
 		// from previus
 		if(b == true)
 		{
-		changetColor += 1;
+		colorIndex += 1;
 		}
 		else
 		{
-		changetColor -= 1;
+		colorIndex -= 1;
 		}
 		//change and set curent color
-		if(ch_bool == true && slotMat == 1)
+		if(playerSelected == true && slotMat == 1)
 		{
-			if(changetColor >= 25)
+			if(colorIndex >= 25)
 			{
-			changetColor = 20;
+			colorIndex = 20;
 			}
-			if(changetColor <= 19)
+			if(colorIndex <= 19)
 			{
-			changetColor = 24;
+			colorIndex = 24;
 			}
-		curentColor = myColors[changetColor];
+		curentColor = myColors[colorIndex];
 		}
 		else
 		{
-			if(changetColor >= 20)
+			if(colorIndex >= 20)
 			{
-			changetColor = 0;
+			colorIndex = 0;
 			}
-			if(changetColor <= -1)
+			if(colorIndex <= -1)
 			{
-			changetColor = 19;
+			colorIndex = 19;
 			}
-		curentColor = myColors[changetColor];
+		curentColor = myColors[colorIndex];
 		}
 		
 	}
@@ -261,14 +261,14 @@ public class Pl_Anima : MonoBehaviour {
 	{
 		if(pro) 
 		{
-			if(ch_bool == true)
+			if(playerSelected == true)
 			{
 			Vector4 temp = Pl.renderer.materials[slot].color;
 			pl_Sliders[0].value = temp.x; 
 			pl_Sliders[1].value = temp.y; 
 			pl_Sliders[2].value = temp.z;
 			}
-			else if(ch_bool == false)
+			else if(playerSelected == false)
 			{
 				if(slot < 10)
 				{
@@ -290,11 +290,11 @@ public class Pl_Anima : MonoBehaviour {
 		}
 		else
 		{
-			if(ch_bool == true)
+			if(playerSelected == true)
 			{
 			curentColor = Pl.renderer.materials[slot].color;
 			}
-			else if(ch_bool == false)
+			else if(playerSelected == false)
 			{
 				if(slot < 10)
 				{
@@ -320,34 +320,34 @@ public class Pl_Anima : MonoBehaviour {
 		{
 			// Player slots 2 and 5 and bike slots 3 and 8 are never saved or loaded; these skips
 			// must match SaveData and PlayerListener.
-			for(int t = 0; t < 8; t++)
+			for(int i = 0; i < 8; i++)
 			{
-				if(t == 2 || t == 5)
+				if(i == 2 || i == 5)
 				{
 				continue;
 				}
 			Vector4 temp = new Vector4
-			(PlayerPrefs.GetFloat("PlayerColor" + t + "x"),PlayerPrefs.GetFloat("PlayerColor" + t + "y"),PlayerPrefs.GetFloat("PlayerColor" + t + "z"),1);
-			Pl.renderer.materials[t].color = temp;
+			(PlayerPrefs.GetFloat("PlayerColor" + i + "x"),PlayerPrefs.GetFloat("PlayerColor" + i + "y"),PlayerPrefs.GetFloat("PlayerColor" + i + "z"),1);
+			Pl.renderer.materials[i].color = temp;
 			}
 			
-			for(int t = 0; t < 10; t++)
+			for(int i = 0; i < 10; i++)
 			{
-				if(t == 3 || t == 8)
+				if(i == 3 || i == 8)
 				{
 				continue;
 				}
 			Vector4 temp = new Vector4
-			(PlayerPrefs.GetFloat("BikeColor" + t + "x"),PlayerPrefs.GetFloat("BikeColor" + t + "y"),PlayerPrefs.GetFloat("BikeColor" + t + "z"),1);
-			Bk.renderer.materials[t].color = temp;
+			(PlayerPrefs.GetFloat("BikeColor" + i + "x"),PlayerPrefs.GetFloat("BikeColor" + i + "y"),PlayerPrefs.GetFloat("BikeColor" + i + "z"),1);
+			Bk.renderer.materials[i].color = temp;
 			}
 			
-			for(int t = 0; t < 3; t++)
+			for(int i = 0; i < 3; i++)
 			{
 			Vector4 temp = new Vector4
-			(PlayerPrefs.GetFloat("WheelColor" + t + "x"),PlayerPrefs.GetFloat("WheelColor" + t + "y"),PlayerPrefs.GetFloat("WheelColor" + t + "z"),1);
-			Wh1.renderer.materials[t].color = temp;
-			Wh2.renderer.materials[t].color = temp;
+			(PlayerPrefs.GetFloat("WheelColor" + i + "x"),PlayerPrefs.GetFloat("WheelColor" + i + "y"),PlayerPrefs.GetFloat("WheelColor" + i + "z"),1);
+			Wh1.renderer.materials[i].color = temp;
+			Wh2.renderer.materials[i].color = temp;
 			}
 		}
 	
@@ -356,36 +356,36 @@ public class Pl_Anima : MonoBehaviour {
 	/// </summary>
 	void SaveData()
 	{
-	for(int t = 0; t < 8; t++)
+	for(int i = 0; i < 8; i++)
 			{
-				if(t == 2 || t == 5)
+				if(i == 2 || i == 5)
 				{
 				continue;
 				}
-			Vector4 temp =Pl.renderer.materials[t].color;
-			PlayerPrefs.SetFloat("PlayerColor" + t + "x", temp.x);
-			PlayerPrefs.SetFloat("PlayerColor" + t + "y", temp.y);
-			PlayerPrefs.SetFloat("PlayerColor" + t + "z", temp.z);
+			Vector4 temp =Pl.renderer.materials[i].color;
+			PlayerPrefs.SetFloat("PlayerColor" + i + "x", temp.x);
+			PlayerPrefs.SetFloat("PlayerColor" + i + "y", temp.y);
+			PlayerPrefs.SetFloat("PlayerColor" + i + "z", temp.z);
 			}
 			
-			for(int t = 0; t < 10; t++)
+			for(int i = 0; i < 10; i++)
 			{
-				if(t == 3 || t == 8)
+				if(i == 3 || i == 8)
 				{
 				continue;
 				}
-			Vector4 temp =Bk.renderer.materials[t].color;
-			PlayerPrefs.SetFloat("BikeColor" + t + "x", temp.x);
-			PlayerPrefs.SetFloat("BikeColor" + t + "y", temp.y);
-			PlayerPrefs.SetFloat("BikeColor" + t + "z", temp.z);
+			Vector4 temp =Bk.renderer.materials[i].color;
+			PlayerPrefs.SetFloat("BikeColor" + i + "x", temp.x);
+			PlayerPrefs.SetFloat("BikeColor" + i + "y", temp.y);
+			PlayerPrefs.SetFloat("BikeColor" + i + "z", temp.z);
 			}
 			
-			for(int t = 0; t < 3; t++)
+			for(int i = 0; i < 3; i++)
 			{
-			Vector4 temp =Wh1.renderer.materials[t].color;
-			PlayerPrefs.SetFloat("WheelColor" + t + "x", temp.x);
-			PlayerPrefs.SetFloat("WheelColor" + t + "y", temp.y);
-			PlayerPrefs.SetFloat("WheelColor" + t + "z", temp.z);
+			Vector4 temp =Wh1.renderer.materials[i].color;
+			PlayerPrefs.SetFloat("WheelColor" + i + "x", temp.x);
+			PlayerPrefs.SetFloat("WheelColor" + i + "y", temp.y);
+			PlayerPrefs.SetFloat("WheelColor" + i + "z", temp.z);
 			}
 	}
 	

@@ -20,15 +20,15 @@ public class RandomHouses : MonoBehaviour
 	{
 		// Index 0 is overwritten with the spawn, so candidates are indices 1 to 6 and the array
 		// needs at least 7 entries.
-		int lenBuks = Random.Range( 1, 7);
-		float randomBl = Random.Range(0.0f,1.0f);
+		int houseIndex = Random.Range( 1, 7);
+		float roll = Random.Range(0.0f,1.0f);
 		
 		// Half of the spots stay empty.
-		if(randomBl > 0.5f)
+		if(roll > 0.5f)
 		{
 			if(!twoSide) // random initiate houses
 			{
-				buks[0] = (GameObject)Instantiate(buks[lenBuks]);
+				buks[0] = (GameObject)Instantiate(buks[houseIndex]);
 				buks[0].transform.parent = transform;
 				buks[0].transform.localPosition = Vector3.zero;
 				
@@ -39,25 +39,25 @@ public class RandomHouses : MonoBehaviour
 			}
 			else if(twoSide) // initiate houses in two sides of road
 			{
-				buks[0] = (GameObject)Instantiate(buks[lenBuks]);
+				buks[0] = (GameObject)Instantiate(buks[houseIndex]);
 				buks[0].transform.parent = transform;
 				buks[0].transform.localPosition = Vector3.zero;
 				buks[0].transform.Rotate(Vector3.up * 180);
 				
 				// Only a quarter of spots get a second house opposite the first.
-				if(randomBl > 0.75f)
+				if(roll > 0.75f)
 				{
 					// we dont need initiate crossroad with similar type houses, so we minus|plus random num if it houses
-					if(lenBuks > 2) 
+					if(houseIndex > 2) 
 					{
-					lenBuks -= 1;
+					houseIndex -= 1;
 					}
-					else if(lenBuks < 6) 
+					else if(houseIndex < 6) 
 					{
-					lenBuks += 1;
+					houseIndex += 1;
 					}
 						
-				buks[0] = (GameObject)Instantiate(buks[lenBuks]);
+				buks[0] = (GameObject)Instantiate(buks[houseIndex]);
 				buks[0].transform.parent = transform;
 				buks[0].transform.localPosition = Vector3.zero;
 				}

@@ -82,7 +82,7 @@ public class Trening : MonoBehaviour {
 				break;
 			case 2:
 				t+=Time.deltaTime;
-				if(t>0.2f) TreningStageTwoo();
+				if(t>0.2f) TreningStageTwo();
 				break;
 			case 3:
 				switch(dropcount)
@@ -120,7 +120,7 @@ public class Trening : MonoBehaviour {
 				break;
 			case 4:
 				t+=Time.deltaTime;
-				if(t>0.2f) StageE();
+				if(t>0.2f) TreningStageThree();
 				break;
 			case 5:
 				t+=Time.deltaTime;
@@ -135,7 +135,7 @@ public class Trening : MonoBehaviour {
 		tempTrening = (GameObject)Instantiate(myTrening[0]);
 		treningStep = 1;
 	}
-	void TreningStageTwoo()
+	void TreningStageTwo()
 	{
 		
 		
@@ -144,7 +144,7 @@ public class Trening : MonoBehaviour {
 		treningStep = 3;
 		
 	}
-	void StageE()
+	void TreningStageThree()
 	{
 		tempTrening = (GameObject)Instantiate(myTrening[2]);
 		t = 0;
