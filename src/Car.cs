@@ -11,7 +11,7 @@ public class Car : MonoBehaviour {
         // Integer Random.Range excludes 2, so a is -1, 0 or 1, giving a lane x of 0.4, 0 or -0.4.
         int a = Random.Range(-1, 2);
         myCar.transform.localPosition = new Vector3(-0.4f * a, 1f, 6);
-        cTransform = Camera.main.camera.transform;
+        cTransform = Camera.main.transform;
     }
     void LateUpdate() {
         // Moves only once the camera is less than 12 units behind this piece of road.

@@ -201,9 +201,8 @@ public class GPS : MonoBehaviour {
     /// starts another LateLoad.
     /// </summary>
     void OnPlayerConnected() {
-        Color c = Color.white;
         rating.interactable = true;
-        rating.image.color = c;
+        rating.image.color = Color.white;
         gps.SetActive(false);
         StartCoroutine(LateLoad());
     }

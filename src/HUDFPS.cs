@@ -28,8 +28,7 @@ public class HUDFPS : MonoBehaviour {
 		if( timeleft <= 0.0  ){
 			
 			float fps = accum / frames;
-			string format = System.String.Format("{0:F2}", fps );
-			FpsText.text = format;
+			FpsText.text = System.String.Format("{0:F2}", fps );
 			
 			// Below 10 shows red, 10 up to 30 yellow, 30 and above green.
 			if(fps < 10){

@@ -188,8 +188,7 @@ public class MainScript : MonoBehaviour
 			{
 				vibration = true;
 			}
-			int loadBDist = PlayerPrefs.GetInt("BestDistance");
-			distanceRunBest = loadBDist;
+			distanceRunBest = PlayerPrefs.GetInt("BestDistance");
 
 	}
 
@@ -513,7 +512,7 @@ public class MainScript : MonoBehaviour
 			player.animation["Ride_2"].speed = playerRunSpeed*0.5f;
 
 			if(!player.animation.isPlaying){
-				float r = UnityEngine.Random.Range(0.0f,1.0f);
+				float r = Random.Range(0.0f,1.0f);
 				if(r < 0.7f){
 					player.animation.CrossFade("Ride_1");
 					
@@ -900,9 +899,7 @@ if(Random.Range(0.0f, 1.0f) > 0.98f - p){
 
 		stCell newCell = new stCell (Vector3.zero, enCellType.Run);
 
-		stCell currentCell = previous;
-
-		Vector3 pos = currentCell.CellPosition;
+		Vector3 pos = previous.CellPosition;
 
 		pos.z += 6f;
 
@@ -910,7 +907,7 @@ if(Random.Range(0.0f, 1.0f) > 0.98f - p){
 
 		newCell.CellPosition = pos;
 
-		currentCell.NeighbourN = newCell;
+		previous.NeighbourN = newCell;
 
 		// NeighbourS must be set, because CreateObstacle only turns cells that have both
 		// neighbours into obstacles.
@@ -1152,7 +1149,7 @@ if(Random.Range(0.0f, 1.0f) > 0.98f - p){
 			yield return new WaitForSeconds(1.5f);
 			// Picks AdMob or Unity Ads at random; a new interstitial is loaded even if none was
 			// ready to show.
-			bool Admob = Random.Range (0.0f, 1.0f) >= 0.5f ? true : false;
+			bool Admob = Random.Range (0.0f, 1.0f) >= 0.5f;
 			if(Admob){
 
 				if(IsInterstisialsAdReady){
@@ -1194,7 +1191,7 @@ if(Random.Range(0.0f, 1.0f) > 0.98f - p){
 
 	{
 
-			Camera cam = Camera.main.camera;
+			Camera cam = Camera.main;
 
 			Vector3 posTarget = new Vector3(-0.4f,6.3f,-0.35f);
 

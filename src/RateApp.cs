@@ -25,7 +25,7 @@ public class RateApp : MonoBehaviour {
 		Destroy(this);
 		}
 		
-	myMC = Camera.main.camera.GetComponent<MenuControll>();
+	myMC = Camera.main.GetComponent<MenuControll>();
 	}
 	
 	// Update is called once per frame

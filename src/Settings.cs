@@ -47,14 +47,14 @@ public class Settings : MonoBehaviour {
 		if(b)
 		{
 			AudioListener.pause = false;
-			Camera.main.camera.GetComponent<AudioListener>().enabled = true;
+			Camera.main.GetComponent<AudioListener>().enabled = true;
 			// Stored inverted: 0 is sound on, to match the check in Start.
 			PlayerPrefs.SetInt("Sound",0);
 		}
 		else
 		{
 			AudioListener.pause = true;
-			Camera.main.camera.GetComponent<AudioListener>().enabled = false;
+			Camera.main.GetComponent<AudioListener>().enabled = false;
 			PlayerPrefs.SetInt("Sound",1);
 		}
 	}

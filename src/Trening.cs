@@ -27,7 +27,7 @@ public class Trening : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
 		// Nothing runs until the camera has moved forward to local z of -2 or more.
-		if(Camera.main.camera.transform.localPosition.z >= -2+0)
+		if(Camera.main.transform.localPosition.z >= -2)
 		{
 		// Steps with instructions on screen halt the runner; the pause steps between them let it
 		// run at 0.6.
@@ -92,7 +92,7 @@ public class Trening : MonoBehaviour {
 					myT.color = Color.red;
 					// The mailbox is placed 4 units ahead of the camera along z, with x and y at
 					// zero.
-					boxOnMap = (GameObject)Instantiate(box_l,Vector3.forward*(Camera.main.camera.transform.position.z+4f),Quaternion.identity);
+					boxOnMap = (GameObject)Instantiate(box_l,Vector3.forward*(Camera.main.transform.position.z+4f),Quaternion.identity);
 					dropcount++;
 					break;
 				case 1:
@@ -103,7 +103,7 @@ public class Trening : MonoBehaviour {
 					Destroy(boxOnMap);
 					myT.text = "Hit newspaper in the right mailbox!";
 					myT.color = Color.red;
-					boxOnMap = (GameObject)Instantiate(box_r,Vector3.forward*(Camera.main.camera.transform.position.z+4f),Quaternion.identity);
+					boxOnMap = (GameObject)Instantiate(box_r,Vector3.forward*(Camera.main.transform.position.z+4f),Quaternion.identity);
 					dropcount++;
 					break;
 				case 3:

@@ -78,8 +78,7 @@ public class UpgradesList : MonoBehaviour {
 			}
 			// CheckBuy takes the coins itself, so the level is raised only after a successful
 			// charge.
-			bool checkB= CheckBuy(price);
-			if(checkB)
+			if(CheckBuy(price))
 			{
 				moreTimeDoubleC++;
 				PlayerPrefs.SetInt("moreTimeDoubleC",moreTimeDoubleC);
@@ -107,8 +106,7 @@ public class UpgradesList : MonoBehaviour {
 				case 3: price = 15000;break;
 				case 4: price = 45000;break;
 			}
-			bool checkB= CheckBuy(price);
-			if(checkB)
+			if(CheckBuy(price))
 			{
 				moreTimeMagnet++;
 				PlayerPrefs.SetInt("moreTimeMagnet",moreTimeMagnet);
@@ -133,8 +131,7 @@ public class UpgradesList : MonoBehaviour {
 			case 3: price = 15000;break;
 			case 4: price = 45000;break;
 			}
-			bool checkB= CheckBuy(price);
-			if(checkB)
+			if(CheckBuy(price))
 			{
 				moreTimeShield++;
 				PlayerPrefs.SetInt("moreTimeShield",moreTimeShield);
@@ -160,8 +157,7 @@ public class UpgradesList : MonoBehaviour {
 			case 3: price = 15000;break;
 			case 4: price = 45000;break;
 			}
-			bool checkB= CheckBuy(price);
-			if(checkB)
+			if(CheckBuy(price))
 			{
 				moreStartT++;
 				PlayerPrefs.SetInt("moreStartT",moreStartT);
@@ -186,8 +182,7 @@ public class UpgradesList : MonoBehaviour {
 			case 3: price = 15000;break;
 			case 4: price = 45000;break;
 			}
-			bool checkB= CheckBuy(price);
-			if(checkB)
+			if(CheckBuy(price))
 			{
 				delayDropM++;
 				PlayerPrefs.SetInt("delayDropM",delayDropM);
@@ -212,8 +207,7 @@ public class UpgradesList : MonoBehaviour {
 			case 3: price = 15000;break;
 			case 4: price = 45000;break;
 			}
-			bool checkB= CheckBuy(price);
-			if(checkB)
+			if(CheckBuy(price))
 			{
 				chanceMagnet++;
 				PlayerPrefs.SetInt("chanceMagnet",chanceMagnet);
@@ -242,8 +236,7 @@ public class UpgradesList : MonoBehaviour {
 			case 3: price = 15000;break;
 			case 4: price = 45000;break;
 			}
-			bool checkB= CheckBuy(price);
-			if(checkB)
+			if(CheckBuy(price))
 			{
 				chanceDoubleC++;
 				PlayerPrefs.SetInt("chanceDoubleC",chanceDoubleC);
@@ -270,8 +263,7 @@ public class UpgradesList : MonoBehaviour {
 			case 3: price = 15000;break;
 			case 4: price = 45000;break;
 			}
-			bool checkB= CheckBuy(price);
-			if(checkB)
+			if(CheckBuy(price))
 			{
 				chanceShield++;
 				PlayerPrefs.SetInt("chanceShield",chanceShield);

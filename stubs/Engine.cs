@@ -83,7 +83,6 @@ namespace UnityEngine
 		public Animation animation => GetComponent<Animation>();
 		public Renderer renderer => GetComponent<Renderer>();
 		public Rigidbody rigidbody => GetComponent<Rigidbody>();
-		public Camera camera => GetComponent<Camera>();
 		public AudioSource audio => GetComponent<AudioSource>();
 	}
 
@@ -98,7 +97,6 @@ namespace UnityEngine
 		public Animation animation => gameObject.animation;
 		public Renderer renderer => gameObject.renderer;
 		public Rigidbody rigidbody => gameObject.rigidbody;
-		public Camera camera => gameObject.camera;
 		public AudioSource audio => gameObject.audio;
 	}
 
