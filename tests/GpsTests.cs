@@ -2,8 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>Job 15: Google Play sign-in, friends' scores during a run, the leaderboard and
-/// achievements.</summary>
+/// <summary>Google Play sign-in, friends' scores during a run, the leaderboard and achievements.</summary>
 public class GpsTests : GameTest
 {
 	static bool Pressable(string button) => Obj(button).GetComponent<Button>().interactable;

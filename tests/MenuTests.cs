@@ -3,8 +3,8 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>Jobs 11 to 14 and 16 to 18: the shop, the colour editor, settings, info, the rate
-/// prompt, sharing and the tutorial.</summary>
+/// <summary>The shop, the colour editor, settings, info, the rate prompt, sharing and the
+/// tutorial.</summary>
 public class MenuTests : GameTest
 {
 	static Sprite Star(string name) => Obj(name).GetComponent<Image>().sprite;

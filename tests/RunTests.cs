@@ -3,7 +3,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>Jobs 1 to 10: the menu, a run and its end.</summary>
+/// <summary>The menu, a run and its end.</summary>
 public class RunTests : GameTest
 {
 	[Fact]

@@ -3,7 +3,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>Jobs 5 to 10: throwing, hazards, the clock, game over, the reward, pause and restart.</summary>
+/// <summary>Throwing, hazards, the clock, game over, the reward, pause and restart.</summary>
 public class ThrowTests : GameTest
 {
 	static int Papers => Host.objects.Count(g => g.name == "Newspaper");

@@ -3,7 +3,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>Jobs 6 and 19 to 21, and the hazard, shield and upgrade rules.</summary>
+/// <summary>Hazards, the shield, the fallen rider and street life.</summary>
 public class WorldTests : GameTest
 {
 	[Theory]
@@ -104,7 +104,8 @@ public class WorldTests : GameTest
 	}
 }
 
-/// <summary>Jobs 20 and 21, and the upgrades that the six-gaps issue mended.</summary>
+/// <summary>The follow camera, the FPS counter, start-up services and the chance and drop-delay
+/// upgrades.</summary>
 public class ServiceTests : GameTest
 {
 	[Fact]
